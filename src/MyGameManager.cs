@@ -61,6 +61,7 @@ public class MyGameManager : Singleton<MyGameManager>
         }
        
        Singleton<SpawnManager>.Instance.SpawnPlayer();
+       Singleton<WaveManager>.Instance.SetupForNextWave();
     }
 
     public void RestartGame() 

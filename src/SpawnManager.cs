@@ -56,6 +56,7 @@ public class SpawnManager : Singleton<SpawnManager>
         // its surface.
         Vector3 spawnPos = Random.onUnitSphere * radius + centerPos;
         spawnTarget = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Random_PickupPrefab(spawnPos);
+        currPickup_count++;
 
         BasePickup pickUp = spawnTarget.GetComponent<BasePickup>();
         if (pickUp)
