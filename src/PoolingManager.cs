@@ -53,7 +53,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             {
                 // Pre-made copies are placed away from the planet and deactivated. Inactive copies
                 // are the ones counted as free.
-                GameObject go = Instantiate(EnemyObjects[i].Object, new Vector3(0f, 100f, 0f), EnemyObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(EnemyObjects[i].Object, new Vector3(0f, 100f, 0f), EnemyObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 // Parenting keeps pooled copies grouped under this object in the hierarchy.
                 go.transform.parent = transform;
@@ -68,7 +68,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
             for (int j = 0; j < SpawnControllerObjects[i].Amount; j++)
             {
-                GameObject go = Instantiate(SpawnControllerObjects[i].Object, new Vector3(0f, 100f, 0f), SpawnControllerObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(SpawnControllerObjects[i].Object, new Vector3(0f, 100f, 0f), SpawnControllerObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 go.transform.parent = transform;
                 spawnControllerPool_List[i].Add(go);
@@ -81,7 +81,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             pickupPool_List[i] = new List<GameObject>();
             for (int j = 0; j < PickupObjects[i].Amount; j++)
             {
-                GameObject go = Instantiate(PickupObjects[i].Object, new Vector3(0f, 100f, 0f), PickupObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(PickupObjects[i].Object, new Vector3(0f, 100f, 0f), PickupObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 go.transform.parent = transform;
                 pickupPool_List[i].Add(go);
@@ -95,7 +95,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
             for (int j = 0; j < SkillObjects[i].Amount; j++)
             {
-                GameObject go = Instantiate(SkillObjects[i].Object, new Vector3(0f, 100f, 0f), SkillObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(SkillObjects[i].Object, new Vector3(0f, 100f, 0f), SkillObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 go.transform.parent = transform;
                 skillPool_List[i].Add(go);
@@ -108,7 +108,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             particlePool_List[i] = new List<GameObject>();
             for (int j = 0; j < ParticleObjects[i].Amount; j++)
             {
-                GameObject go = Instantiate(ParticleObjects[i].Object, new Vector3(0f, 100f, 0f), ParticleObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(ParticleObjects[i].Object, new Vector3(0f, 100f, 0f), ParticleObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 go.transform.parent = transform;
                 particlePool_List[i].Add(go);
@@ -121,7 +121,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             heroPool_List[i] = new List<GameObject>();
             for (int j = 0; j < HeroObjects[i].Amount; j++)
             {
-                GameObject go = Instantiate(HeroObjects[i].Object, new Vector3(0f, 100f, 0f), HeroObjects[i].Object.transform.rotation) as GameObject;
+                GameObject go = Instantiate(HeroObjects[i].Object, new Vector3(0f, 100f, 0f), HeroObjects[i].Object.transform.rotation);
                 go.SetActive(false);
                 go.transform.parent = transform;
                 heroPool_List[i].Add(go);
@@ -160,7 +160,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(EnemyObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(EnemyObjects[type].Object);
         go.transform.position = newPosition;
         enemyPool_List[type].Add(go);
         return go;
@@ -180,7 +180,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(SkillObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(SkillObjects[type].Object);
         go.transform.position = newPosition;
         skillPool_List[type].Add(go);
         return go;
@@ -200,7 +200,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(SpawnControllerObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(SpawnControllerObjects[type].Object);
         go.transform.position = newPosition;
         spawnControllerPool_List[type].Add(go);
         return go;
@@ -220,7 +220,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(PickupObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(PickupObjects[type].Object);
         go.transform.position = newPosition;
         pickupPool_List[type].Add(go);
         return go;
@@ -240,7 +240,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(ParticleObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(ParticleObjects[type].Object);
         go.transform.position = newPosition;
         particlePool_List[type].Add(go);
         return go;
@@ -260,7 +260,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(HeroObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(HeroObjects[type].Object);
         go.transform.position = newPosition;
         heroPool_List[type].Add(go);
         return go;
@@ -282,7 +282,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(EnemyObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(EnemyObjects[type].Object);
         go.transform.position = newPosition;
         enemyPool_List[type].Add(go);
         return go;
@@ -304,7 +304,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(SkillObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(SkillObjects[type].Object);
         go.transform.position = newPosition;
         skillPool_List[type].Add(go);
         return go;
@@ -325,7 +325,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(ParticleObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(ParticleObjects[type].Object);
         go.transform.position = newPosition;
         particlePool_List[type].Add(go);
         return go;
@@ -345,7 +345,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(HeroObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(HeroObjects[type].Object);
         go.transform.position = newPosition;
         heroPool_List[type].Add(go);
         return go;
@@ -366,7 +366,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
             }
         }
 
-        GameObject go = Instantiate(PickupObjects[type].Object) as GameObject;
+        GameObject go = Instantiate(PickupObjects[type].Object);
         go.transform.position = newPosition;
         pickupPool_List[type].Add(go);
         return go;

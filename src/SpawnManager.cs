@@ -127,8 +127,7 @@ public class SpawnManager : Singleton<SpawnManager>
         }   
 
         int randomPosInEnemyList = Random.Range(0, List_EnemyList.Count);
-        Transform enemyT = List_EnemyList[randomPosInEnemyList];
-        return enemyT;
+        return List_EnemyList[randomPosInEnemyList];
     }
 
     public void Set_PlayerTransform(Transform playerT) 
